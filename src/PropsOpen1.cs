@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PropsOpen1 : PropOpenBase
+{
+    [HideInInspector]
+    public int curCount;
+    private void Start()
+    {
+        AddTags("TRANSPORT_OPEN1");
+    }
+}
