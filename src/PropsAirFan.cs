@@ -49,6 +49,7 @@ public class PropsAirFan : PropsBase
 	public void Show()
     {
         animator.Play("Show");
+        isCollider2DEnable(true);
     }
 
     /// <summary>
@@ -57,6 +58,7 @@ public class PropsAirFan : PropsBase
     public void Hide()
     {
         animator.Play("Hide");
+        isCollider2DEnable(false);
     }
 
     private void Update()
