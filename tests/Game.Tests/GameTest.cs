@@ -15,6 +15,7 @@ public abstract class GameTest
     {
         PlayerPrefs.DeleteAll();
         Application.platform = RuntimePlatform.LinuxPlayer;
+        Screen.orientation = ScreenOrientation.Landscape;
         Scenes.sdkType = SDKType.NORMAL;
         Start();
     }
@@ -64,6 +65,14 @@ public abstract class GameTest
     protected static object[][] Calls(string method)
     {
         return Host.activity.calls.Where(call => call.Key == method).Select(call => call.Value).ToArray();
+    }
+
+    /// <summary>
+    /// A message from the Android side to the SDKManager object.
+    /// </summary>
+    protected static void SDKMessage(string method, string value)
+    {
+        Object.FindObjectOfType<SDKManager>().gameObject.SendMessage(method, value);
     }
 
     protected static void Enter(Component body, GameObject other)

@@ -178,7 +178,7 @@ public class HeroTests : GameTest
         player.transform.position = new Vector2(9, -9);
         adUI.Revive.transform.Find("ReviveBtn").GetComponent<Button>().onClick.Invoke();
         Assert.True(player.isDie);
-        Object.FindObjectOfType<SDKManager>().gameObject.SendMessage("onAdClick", "101");
+        SDKMessage("onAdClick", "101");
         Assert.False(player.isDie);
         Assert.Equal(lastPOS, (Vector2)player.transform.position);
         Assert.False(adUI.Revive.activeSelf);
