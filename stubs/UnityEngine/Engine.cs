@@ -33,7 +33,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale = 1f;
     }
@@ -162,7 +161,6 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.deltaTime = seconds * Time.timeScale;
-            Time.time += Time.deltaTime;
             Each(start);
             Each(behaviour => behaviour.Send("Update"));
             Each(behaviour => behaviour.StepCoroutines());
@@ -195,7 +193,6 @@ namespace UnityEngine
                 if (gameObject && gameObject.transform.parent == null)
                     Object.DestroyImmediate(gameObject);
             }
-            Time.time = 0;
             Time.timeScale = 1f;
             Input.held.Clear();
             Input.down.Clear();
