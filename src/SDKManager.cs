@@ -128,13 +128,13 @@ public class SDKManager : MonoBehaviour {
 
     void Start()
     {
-        // The channel name picks which ad setup runs; oppo uses native and multi-slot interstitial
-        // ads, and every other channel sets cps and uses the mix slots.
         Chanel = GetChanel();
         if(Hide)
         {
             return;
         }
+        // The channel name picks which ad setup runs; oppo uses native and multi-slot interstitial
+        // ads, and every other channel sets cps and uses the mix slots.
         if (Chanel.Contains("oppo"))
         {
             ULogin();
