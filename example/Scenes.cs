@@ -47,13 +47,13 @@ public static class Scenes
     }
 
     /// <summary>
-    /// body in other's collider, while that collider is enabled; message is OnTriggerEnter2D, Stay or
-    /// Exit.
+    /// body in other's collider, while that collider and its object are on; message is
+    /// OnTriggerEnter2D, Stay or Exit, and Exit is sent even when they were switched off.
     /// </summary>
     public static void Trigger(Component body, string message, GameObject other)
     {
         Collider2D collider = other.GetComponent<Collider2D>();
-        if (collider.enabled)
+        if (message == "OnTriggerExit2D" || (collider.enabled && other.activeInHierarchy))
         {
             body.gameObject.SendMessage(message, collider);
         }

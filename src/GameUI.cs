@@ -40,6 +40,9 @@ public class GameUI : MonoBehaviour
 
     private void Update()
     {
+        // The revive and lose panels cover the level's controls.
+        if (Revive.activeInHierarchy || LosePanel.activeInHierarchy)
+            return;
         UpdatePlayer(playerRed, KeyCode.A, KeyCode.D, KeyCode.W);
         UpdatePlayer(playerBlue, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.UpArrow);
     }

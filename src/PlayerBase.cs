@@ -255,8 +255,7 @@ public class PlayerBase : MonoBehaviour
             if (collision.contacts[0].point.y < transform.position.y)//只要接触点的y轴小于主角y轴就是触地了
             {
                 isGround = true;
-                // Unlike the enter handler, standing on the other hero also updates LastPOS here.
-                if (!isDie)
+                if (!isDie && !collision.gameObject.tag.Contains("Player"))
                 {
                     LastPOS = new Vector2(collision.contacts[0].point.x - faceRight * 0.01f, transform.position.y + 0.01f);
                 }
@@ -440,6 +439,9 @@ public class PlayerBase : MonoBehaviour
         }
         else//蓝色胜利门
         {
+            if (gameUI.Revive.activeInHierarchy)
+                return;
+
             if (collision.tag.Equals("VicBlue"))//碰到胜利门
             {
                 if (gameUI.IsCurTaskOver(2))

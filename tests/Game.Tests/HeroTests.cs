@@ -102,6 +102,7 @@ public class HeroTests : GameTest
 
         // The other hero is floor, but no safe spot for a revive.
         Scenes.Contact(red, "OnCollisionEnter2D", blue.gameObject, new Vector2(5, 0));
+        Scenes.Contact(red, "OnCollisionStay2D", blue.gameObject, new Vector2(5, 0));
         Assert.Equal(new Vector2(-1.51f, 0.51f), red.LastPOS);
     }
 
@@ -115,7 +116,8 @@ public class HeroTests : GameTest
         Enter(blue, blueGem);
         Assert.False(blueGem.activeSelf);
         Assert.True(gameUI.IsCurTaskOver(2));
-        Assert.Contains("DIAMOND", Sounds());
+        Enter(blue, blueGem);
+        Assert.Single(Sounds(), "DIAMOND");
 
         Enter(blue, Tagged("DioRed"));
         Assert.False(gameUI.IsCurTaskOver(1));
@@ -139,6 +141,10 @@ public class HeroTests : GameTest
         Assert.True(gameUI.playerRed.isDie);
         Assert.Same(gameUI.playerRed, gameUI.curPlayer);
         Assert.Contains("LOSE", Sounds());
+        Host.Press(KeyCode.D);
+        Scenes.Frames(2);
+        Assert.Equal(0f, gameUI.playerRed.rigidbody2.velocity.x);
+        Host.Release(KeyCode.D);
 
         Revive revive = gameUI.GetComponent<Revive>();
         Assert.True(gameUI.Revive.activeSelf);
@@ -210,10 +216,14 @@ public class HeroTests : GameTest
         Scenes.Frames(11);
         Assert.False(gameUI.VicPanel.activeSelf);
 
-        // Never while the revive panel shows.
-        Scenes.Trigger(red, "OnTriggerExit2D", redDoor);
+        // Never while the revive panel shows, whichever hero arrives second.
         Enter(red, Tagged("DioGreen"));
-        Enter(blue, Tagged("Death"));
+        Enter(red, Tagged("Death"));
+        Enter(blue, Tagged("VicBlue"));
+        Scenes.Frames(11);
+        Assert.False(gameUI.VicPanel.activeSelf);
+        Assert.Equal(0, DataManager.Instance.getStar(1));
+        Scenes.Trigger(red, "OnTriggerExit2D", redDoor);
         Enter(red, redDoor);
         Assert.False(red.isVic);
         gameUI.Revive.SetActive(false);
