@@ -32,6 +32,7 @@ public class ObiItem : MonoBehaviour
     {
         if (obi.move)
         {
+            float lastValue = curValue;
             if (reverse)
             {
                 // smooth is used both as the progress rate and as the world speed, so curValue
@@ -52,15 +53,15 @@ public class ObiItem : MonoBehaviour
             {
                 curValue = maxValue;
             }
-            // No movement at either end, so the platform stops at its limits instead of drifting
-            // further.
-            if (curValue > 0 && curValue < maxValue)
+            // The platform moves as far as curValue changed, so the frame that reaches an end moves
+            // only up to it and one resting at an end does not move.
+            if (curValue != lastValue)
             {
-                OnItemMove();
+                OnItemMove(Mathf.Abs(curValue - lastValue));
             }
         }
     }
-    private void OnItemMove()
+    private void OnItemMove(float step)
     {
         switch (curDirect)
         {
@@ -71,22 +72,22 @@ public class ObiItem : MonoBehaviour
                 {
                     if (!reverse)
                     {
-                        transform.Translate(Vector2.right * Time.deltaTime * smooth, Space.World);
+                        transform.Translate(Vector2.right * step, Space.World);
                     }
                     else
                     {
-                        transform.Translate(Vector2.left * Time.deltaTime * smooth, Space.World);
+                        transform.Translate(Vector2.left * step, Space.World);
                     }
                 }
                 else
                 {
                     if (reverse)
                     {
-                        transform.Translate(Vector2.right * Time.deltaTime * smooth, Space.World);
+                        transform.Translate(Vector2.right * step, Space.World);
                     }
                     else
                     {
-                        transform.Translate(Vector2.left * Time.deltaTime * smooth, Space.World);
+                        transform.Translate(Vector2.left * step, Space.World);
                     }
                 }
                 break;
@@ -95,22 +96,22 @@ public class ObiItem : MonoBehaviour
                 {
                     if (!reverse)
                     {
-                        transform.Translate(Vector2.up * Time.deltaTime * smooth, Space.World);
+                        transform.Translate(Vector2.up * step, Space.World);
                     }
                     else
                     {
-                        transform.Translate(Vector2.down * Time.deltaTime * smooth, Space.World);
+                        transform.Translate(Vector2.down * step, Space.World);
                     }
                 }
                 else
                 {
                     if (reverse)
                     {
-                        transform.Translate(Vector2.up * Time.deltaTime * smooth, Space.World);
+                        transform.Translate(Vector2.up * step, Space.World);
                     }
                     else
                     {
-                        transform.Translate(Vector2.down * Time.deltaTime * smooth, Space.World);
+                        transform.Translate(Vector2.down * step, Space.World);
                     }
                 }
                 break;

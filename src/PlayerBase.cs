@@ -410,7 +410,7 @@ public class PlayerBase : MonoBehaviour
         if (playerType == PlayerType.RED)
         {
             // While the revive panel is shown, reaching the door must not count as a win.
-            if (gameUI.Revive.activeInHierarchy)//浮动可以监听到的情况下，就是死亡过情况
+            if (gameUI.Revive.activeInHierarchy && collision.tag.Equals("VicRed"))//浮动可以监听到的情况下，就是死亡过情况
                 return;
 
             if (collision.tag.Equals("VicRed"))//碰到胜利门
@@ -439,7 +439,7 @@ public class PlayerBase : MonoBehaviour
         }
         else//蓝色胜利门
         {
-            if (gameUI.Revive.activeInHierarchy)
+            if (gameUI.Revive.activeInHierarchy && collision.tag.Equals("VicBlue"))
                 return;
 
             if (collision.tag.Equals("VicBlue"))//碰到胜利门

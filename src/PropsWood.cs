@@ -7,6 +7,7 @@ public class PropsWood : MonoBehaviour {
     private bool startRotate;
     private bool right;
     private float smooth;
+    private int touchCount;
     void Update () {
 	    	if(startRotate)
             {
@@ -61,6 +62,7 @@ public class PropsWood : MonoBehaviour {
         {
             right = true;
         }
+        touchCount++;
         startRotate = true;
     }
     
@@ -83,6 +85,7 @@ public class PropsWood : MonoBehaviour {
 
     void OnCollisionExit2D(Collision2D collision)
     {
-        startRotate = false;
+        touchCount--;
+        startRotate = touchCount > 0;
     }
 }

@@ -41,8 +41,10 @@ public class Revive : MonoBehaviour {
     {
         lastCount = 9;
         LastCount.text = lastCount.ToString();
+        GiveUpBtn.gameObject.SetActive(false);
         while (lastCount>0)
         {
+            yield return new WaitForSeconds(1);
             lastCount--;
             LastCount.text = lastCount.ToString();
             if(lastCount<=5)
@@ -55,7 +57,6 @@ public class Revive : MonoBehaviour {
                 // loop ends here without waiting again.
                 GiveUp();
             }
-            yield return new WaitForSeconds(1);
         }
     }
 

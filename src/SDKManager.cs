@@ -47,11 +47,11 @@ public class SDKManager : MonoBehaviour {
     {
         get
         {
-            // Fallback when no scene instance has woken yet; a MonoBehaviour made with new has no
-            // GameObject, so Awake only runs for the instance placed in the scene.
+            // Fallback when no scene instance has woken yet: a new object of its own, whose Awake
+            // runs at once with the default SDK type; a scene instance waking later destroys itself.
             if (!instance)
             {
-                instance = new SDKManager();
+                instance = new GameObject("SDKManager").AddComponent<SDKManager>();
             }
             return instance;
         }
@@ -512,9 +512,8 @@ public class SDKManager : MonoBehaviour {
         switch (Sort)
         {
             case ADSort.BANNER:
-                // Here oppo must match exactly, while Start matched it with Contains; a channel
-                // that only contains "oppo" gets native setup but standard show calls.
-                if(Chanel.Equals("oppo"))
+                // oppo is matched with Contains, as in Start, so the show calls match the setup.
+                if(Chanel.Contains("oppo"))
                 {
                     ShowAd(ADType.BANNER_NATIVE);
                 }
@@ -524,7 +523,7 @@ public class SDKManager : MonoBehaviour {
                 }
                 break;
             case ADSort.IMAGE:
-                if (Chanel.Equals("oppo"))
+                if (Chanel.Contains("oppo"))
                 {
                     ShowAd(ADType.NATIVE_MUL,ID);
                 }
@@ -596,7 +595,7 @@ public class SDKManager : MonoBehaviour {
         else
         {
             m_time = 0;
-            if(!Chanel.Equals("oppo"))
+            if(!Chanel.Contains("oppo"))
             {
                 UCloseBanner();
             }

@@ -148,11 +148,11 @@ public class HeroTests : GameTest
 
         Revive revive = gameUI.GetComponent<Revive>();
         Assert.True(gameUI.Revive.activeSelf);
-        Assert.Equal("8", revive.LastCount.text);
+        Assert.Equal("9", revive.LastCount.text);
         Scenes.Frames(20);
-        Assert.Equal("6", revive.LastCount.text);
+        Assert.Equal("7", revive.LastCount.text);
         Assert.False(revive.GiveUpBtn.gameObject.activeSelf);
-        Scenes.Frames(10);
+        Scenes.Frames(20);
         Assert.True(revive.GiveUpBtn.gameObject.activeSelf);
         Scenes.Frames(50);
         Assert.Equal("0", revive.LastCount.text);

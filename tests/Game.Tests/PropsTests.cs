@@ -101,6 +101,14 @@ public class PropsTests : GameTest
         Assert.True(ladder.open);
         Scenes.Trigger(box, "OnTriggerExit2D", trigger);
         Assert.False(ladder.open);
+
+        // The revive panel keeps a hero out of its door, not off the plate.
+        Object.FindObjectOfType<GameUI>().Revive.SetActive(true);
+        Enter(red, trigger);
+        Assert.True(ladder.open);
+        Scenes.Trigger(red, "OnTriggerExit2D", trigger);
+        Enter(blue, trigger);
+        Assert.True(ladder.open);
     }
 
     [Fact]
@@ -232,11 +240,12 @@ public class PropsTests : GameTest
         Scenes.Contact(red, "OnCollisionEnter2D", right.gameObject, new Vector2(x, 0));
         Scenes.Frames(20);
         Assert.Equal(0f, right.curValue);
-        Vector3 stopped = right.transform.position;
+        Assert.Equal(0f, right.transform.position.y, 4);
         Scenes.Contact(red, "OnCollisionEnter2D", left.gameObject, new Vector2(x, 0));
-        Scenes.Frames(30);
+        Scenes.Frames(30, 0.13f);
         Assert.Equal(4f, left.curValue);
-        stopped = left.transform.position;
+        Assert.Equal(-4f, left.transform.position.x, 4);
+        Vector3 stopped = left.transform.position;
         Scenes.Frames(5);
         Assert.Equal(stopped, left.transform.position);
     }
@@ -251,6 +260,10 @@ public class PropsTests : GameTest
         Assert.Equal(30f, wood.transform.localEulerAngles.z, 4);
         Scenes.Contact(wood, "OnCollisionStay2D", red.gameObject, new Vector2(1, 0));
         Scenes.Frames(3);
+        Assert.Equal(330f, wood.transform.localEulerAngles.z, 4);
+        Scenes.Contact(wood, "OnCollisionEnter2D", blue.gameObject, new Vector2(1, 0));
+        Scenes.Contact(wood, "OnCollisionExit2D", blue.gameObject);
+        Scenes.Frames(1);
         Assert.Equal(330f, wood.transform.localEulerAngles.z, 4);
         Scenes.Contact(wood, "OnCollisionExit2D", red.gameObject);
         Scenes.Frames(1);

@@ -48,6 +48,12 @@ public class SDKTests : GameTest
         Assert.Single(Calls("UShowBanner"));
         Assert.Equal(new object[] { 2 }, Assert.Single(Calls("UShowInterstitialAd")));
         Assert.Equal(new object[] { 1001 }, Assert.Single(Calls("UShowFullScreenVideo")));
+
+        StartAd("oppo_m");
+        SDK().AdShowRequest_Unity(ADSort.BANNER);
+        SDK().AdShowRequest_Unity(ADSort.IMAGE, 2);
+        Assert.Single(Calls("UShowNativeBanner"));
+        Assert.Equal(new object[] { 2 }, Assert.Single(Calls("UShowMultipleNativeInterstitialAd")));
     }
 
     [Fact]
@@ -120,6 +126,12 @@ public class SDKTests : GameTest
         SDK().ULogin(true);
         Assert.False(SDK().isRewardHide(101));
         Scenes.Frames(2);
+        Assert.Empty(Host.activity.calls);
+
+        // Read before any scene instance wakes.
+        Host.Reset();
+        SDKManager.Instance.AdShowRequest_Unity(ADSort.IMAGE, 1);
+        Assert.Same(SDKManager.Instance, SDKManager.Instance);
         Assert.Empty(Host.activity.calls);
     }
 }
