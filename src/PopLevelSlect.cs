@@ -66,7 +66,7 @@ public class PopLevelSlect : MonoBehaviour
             levelItems[i].OnPageChanged(curPage);
 
             // Buttons are shown again on any other page because page 3 hid the later ones.
-            if (curPage == 3)
+            if (curPage == maxPage)
             {
                 if (i > 3)
                 {
