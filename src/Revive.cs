@@ -87,12 +87,12 @@ public class Revive : MonoBehaviour {
         // A player set on this component takes priority over the one held by GameUI.
         if (curPlayerBase)
         {
-            curPlayerBase.transform.position = new Vector2(curPlayerBase.LastPOS.x, curPlayerBase.LastPOS.y);
+            curPlayerBase.transform.position = curPlayerBase.LastPOS;
             curPlayerBase.isDie = false;
         }
         else
         {
-            gameUI.curPlayer.transform.position = new Vector2(gameUI.curPlayer.LastPOS.x,gameUI.curPlayer.LastPOS.y);
+            gameUI.curPlayer.transform.position = gameUI.curPlayer.LastPOS;
             gameUI.curPlayer.isDie = false;
         }
         GetComponent<LevelStar>().StartCount();
